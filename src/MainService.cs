@@ -82,31 +82,36 @@ namespace Solsatra.Printer.ClientServiceDog
                     if (!isRun)
                     {
                         isRun = true;
-                        using (var serviceController = ServiceController.GetServices().Where(x => x.ServiceName == "SolsatraPrinterClientService").FirstOrDefault())
+                        try
                         {
-                            // Only a fully stopped service is restarted; a service that is
-                            // starting, stopping or paused is left alone.
-                            if (serviceController != null && serviceController.Status == ServiceControllerStatus.Stopped) //启动服务
+                            using (var serviceController = ServiceController.GetServices().Where(x => x.ServiceName == "SolsatraPrinterClientService").FirstOrDefault())
                             {
-                                //计数器记录服务次数，尝试10分钟之内启动4次服务(4次之后前面10分钟之外重新计数)
-                                if (startDate.AddMinutes(10) <= DateTime.Now)
+                                // Only a fully stopped service is restarted; a service that is
+                                // starting, stopping or paused is left alone.
+                                if (serviceController != null && serviceController.Status == ServiceControllerStatus.Stopped) //启动服务
                                 {
-                                    errorCount = 0;
-                                    startDate = DateTime.Now;
-                                }
+                                    //计数器记录服务次数，尝试10分钟之内启动4次服务(4次之后前面10分钟之外重新计数)
+                                    if (startDate.AddMinutes(10) <= DateTime.Now)
+                                    {
+                                        errorCount = 0;
+                                        startDate = DateTime.Now;
+                                    }
 
-                                // Post-increment compares the old value, so starts happen while it
-                                // is 0 to 3: four attempts per window, e.g. counts 0,1,2,3 start,
-                                // 4 and later do not.
-                                if (errorCount++ <= 3)
-                                {
-                                    CmdHelper.RunCmd("sc start SolsatraPrinterClientService");
+                                    // Post-increment compares the old value, so starts happen while it
+                                    // is 0 to 3: four attempts per window, e.g. counts 0,1,2,3 start,
+                                    // 4 and later do not.
+                                    if (errorCount++ <= 3)
+                                    {
+                                        CmdHelper.RunCmd("sc start SolsatraPrinterClientService");
+                                    }
                                 }
                             }
                         }
-                        // Reset only on normal completion; an exception above leaves it true and
-                        // later ticks skip the check.
-                        isRun = false;
+                        finally
+                        {
+                            // Reset even when the check throws, so later ticks still check.
+                            isRun = false;
+                        }
                     }
                 }
             }
